@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ConclusionSounds : MonoBehaviour {
+
+	private void PlayLuggage() {
+		ConclusionAudio.singleton.PlaySuitcase ();
+	}
+}

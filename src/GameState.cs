@@ -1,0 +1,8 @@
+public enum GameState
+{
+	Intro,
+	Tutorial,
+	Play,
+	End,
+	Accusation
+}

@@ -1,0 +1,9 @@
+public enum InteractableType
+{
+	Staff,
+	Item,
+	Map,
+	Guest,
+	Door,
+	Plant
+}

@@ -1,0 +1,7 @@
+public enum PlayerState
+{
+	Normal,
+	Cover,
+	Peek,
+	Scope
+}

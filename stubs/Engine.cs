@@ -33,7 +33,6 @@ namespace UnityEngine
 		}
 
 		internal Object Copy () => (Object)MemberwiseClone ();
-		public override string ToString () => name;
 	}
 
 	public class HideInInspector : Attribute { }
@@ -174,7 +173,6 @@ namespace UnityEngine
 		public static float fixedDeltaTime = STEP;
 		public static float timeScale = 1f;
 		public static float time;
-		public static int frameCount;
 	}
 
 	public enum KeyCode { None, Space, Tab, Escape, LeftArrow, RightArrow, UpArrow, DownArrow }
@@ -257,7 +255,6 @@ namespace UnityEngine
 		{
 			Unload ();
 			Time.time = 0f;
-			Time.frameCount = 0;
 			Time.timeScale = 1f;
 			Input.held.Clear ();
 			Input.down.Clear ();
@@ -295,7 +292,6 @@ namespace UnityEngine
 
 		public static void Frame ()
 		{
-			Time.frameCount++;
 			Time.deltaTime = Time.STEP * Time.timeScale;
 			Time.time += Time.deltaTime;
 

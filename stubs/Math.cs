@@ -22,21 +22,18 @@ namespace UnityEngine
 		public static Vector2 operator + (Vector2 a, Vector2 b) => new Vector2 (a.x + b.x, a.y + b.y);
 		public static Vector2 operator - (Vector2 a, Vector2 b) => new Vector2 (a.x - b.x, a.y - b.y);
 		public static Vector2 operator * (Vector2 a, float d) => new Vector2 (a.x * d, a.y * d);
-		public static Vector2 operator * (float d, Vector2 a) => a * d;
 		public static bool operator == (Vector2 a, Vector2 b) => (a - b).magnitude < 1e-5f;
 		public static bool operator != (Vector2 a, Vector2 b) => !(a == b);
 		public static implicit operator Vector2 (Vector3 v) => new Vector2 (v.x, v.y);
 		public static implicit operator Vector3 (Vector2 v) => new Vector3 (v.x, v.y, 0f);
 		public override bool Equals (object other) => other is Vector2 v && this == v;
 		public override int GetHashCode () => x.GetHashCode () ^ y.GetHashCode () << 2;
-		public override string ToString () => string.Format ("({0:0.#}, {1:0.#})", x, y);
 	}
 
 	public struct Vector3
 	{
 		public float x, y, z;
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3 (float x, float y) : this (x, y, 0f) { }
 		public static Vector3 zero => new Vector3 (0f, 0f, 0f);
 		public static Vector3 one => new Vector3 (1f, 1f, 1f);
 		public static Vector3 up => new Vector3 (0f, 1f, 0f);
@@ -59,7 +56,6 @@ namespace UnityEngine
 
 		public static Vector3 operator + (Vector3 a, Vector3 b) => new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator - (Vector3 a, Vector3 b) => new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z);
-		public static Vector3 operator - (Vector3 a) => new Vector3 (-a.x, -a.y, -a.z);
 		public static Vector3 operator * (Vector3 a, float d) => new Vector3 (a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator * (float d, Vector3 a) => a * d;
 		public static Vector3 operator / (Vector3 a, float d) => new Vector3 (a.x / d, a.y / d, a.z / d);
@@ -112,7 +108,6 @@ namespace UnityEngine
 		// Seeded, so that a run of the host repeats itself.
 		private static System.Random random = new System.Random (0);
 
-		public static void InitState (int seed) => random = new System.Random (seed);
 		public static int Range (int min, int max) => max <= min ? min : random.Next (min, max);
 		public static float Range (float min, float max) => min + (float)random.NextDouble () * (max - min);
 	}

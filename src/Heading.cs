@@ -16,9 +16,8 @@ public class Heading : MonoBehaviour
 		// Singleton.
 		singleton = this;
 
-		// The day's heading shows as the scene opens.
+		// Initialise the references.
 		thisRenderer = GetComponent<Renderer> ();
-		thisRenderer.enabled = true;
 	}
 	#endregion
 

@@ -243,7 +243,6 @@ namespace UnityEngine
 		private static int phase;
 		internal static string nextScene;
 		public static bool hasQuit;
-		public static string sceneName;
 
 		// The host builds the named scene with plain constructors and fields, as Unity loads a scene file.
 		public static Action<string> sceneBuilder;
@@ -265,7 +264,6 @@ namespace UnityEngine
 		public static void LoadScene (string name)
 		{
 			Unload ();
-			sceneName = name;
 			sceneBuilder (name);
 			foreach (GameObject gameObject in objects.ToArray ()) {
 				Wake (gameObject);

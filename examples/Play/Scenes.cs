@@ -7,7 +7,6 @@ public static class Scenes
 {
 	#region Variables (Private)
 	private static readonly float[] corridorY = { 330f, 732f, 1357f, 1835f, 2307f };
-	private static Material hotelMaterial;
 	#endregion
 
 	#region Methods (Public)
@@ -102,8 +101,6 @@ public static class Scenes
 
 	private static void BuildHotel (int dayID)
 	{
-		hotelMaterial = new Material { name = "Hotel" };
-
 		// The boy, in the basement by his bed.
 		GameObject boy = Make ("Boy", null, -1560f, corridorY [0]);
 		boy.tag = "Boy";
@@ -147,7 +144,7 @@ public static class Scenes
 
 		// The hotel, its night and its exterior.
 		GameObject hotel = Make ("Hotel");
-		hotel.AddComponent<SpriteRenderer> ().sharedMaterial = hotelMaterial;
+		hotel.AddComponent<SpriteRenderer> ().sharedMaterial = new Material { name = "Hotel" };
 		HotelManager hotelManager = hotel.AddComponent<HotelManager> ();
 		hotelManager.hotelExteriorRenderer = Art ("Exterior", hotel.transform);
 		hotelManager.hotelExteriorNightRenderer = Art ("ExteriorNight", hotel.transform);

@@ -175,15 +175,16 @@ public class PlayerController : MonoBehaviour
 			return;
 		}
 
-		// Carrying an item: show it to a guest, or put it down.
+		// Carrying an item: show it to a guest, put it down with nothing else in reach, or act as without it.
 		Interactable target = GetTarget ();
 		if (carriedItem != null) {
 			if (target != null && target.interactableType == InteractableType.Guest) {
 				((Guest)target).ShowItem (carriedItem);
-			} else {
+				return;
+			} else if (target == null || target.interactableType == InteractableType.Item) {
 				PutDownItem ();
+				return;
 			}
-			return;
 		}
 
 		if (target == null) {

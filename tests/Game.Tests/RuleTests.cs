@@ -132,6 +132,21 @@ public class RuleTests : PlayTest
 	}
 
 	[Fact]
+	public void Item_CarriedToStaffGetsTheClueAndStaysCarried ()
+	{
+		// William drops the banknote in the lobby; the boy carries it to the clerk.
+		BeginDay ("Day1Scene");
+		ClimbTo (1);
+		Wait (75f);
+		Press (KeyCode.RightArrow, 5.6f);
+		Press (KeyCode.Space);
+		Press (KeyCode.RightArrow, 1f);
+		Press (KeyCode.Space);
+		Assert.True (Heard ("Clerk: Mr. Stephen bought every box of chocolates"));
+		Assert.NotNull (Find ("CarryPoint").transform.Find ("Banknote(Clone)"));
+	}
+
+	[Fact]
 	public void Staff_TheManagerTipsAfterTheTutorial ()
 	{
 		BeginDay ("Day2Scene");

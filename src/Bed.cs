@@ -65,7 +65,7 @@ public class Bed : MonoBehaviour
 	#region Methods (Private)
 	private void CheckBed ()
 	{
-		if (Input.GetKeyDown (Config.KEY_ACTION) && toAllowBed) {
+		if (Input.GetKeyDown (Config.KEY_ACTION) && toAllowBed && !Notebook.singleton.isNotebookOpen) {
 			StartCoroutine (TriggerBed ());
 		}
 	}

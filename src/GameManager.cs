@@ -32,6 +32,7 @@ public class GameManager : MonoBehaviour
 	{
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{	
+			Time.timeScale = 1f;
 			Application.LoadLevel("TitleScene");
 		}
 	}

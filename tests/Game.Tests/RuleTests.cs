@@ -147,6 +147,33 @@ public class RuleTests : PlayTest
 	}
 
 	[Fact]
+	public void Bed_WaitsWhileTheNotebookIsOpen ()
+	{
+		BeginDay ("Day1Scene");
+		Press (KeyCode.LeftArrow, 0.4f);
+		WaitFor ("Boy: zzz", 200f);
+		Press (KeyCode.Tab);
+		Press (KeyCode.Space);
+		Assert.True (Notebook.singleton.ticks [0, 0].enabled);
+		Assert.Equal (GameState.Play, GameManager.singleton.gameState);
+		Press (KeyCode.Tab);
+		Press (KeyCode.Space);
+		Wait (1f);
+		Assert.Equal (Config.BED_POSITION, PlayerController.singleton.thisTransform.position);
+	}
+
+	[Fact]
+	public void Escape_WithTheNotebookOpenTheTitleStillFadesIn ()
+	{
+		BeginDay ("Day1Scene");
+		Press (KeyCode.Tab);
+		Press (KeyCode.Escape);
+		Wait (6f);
+		Assert.True (Heard ("Scene TitleScene"));
+		Assert.Equal (1f, Renderer ("TitleText").material.color.a);
+	}
+
+	[Fact]
 	public void Staff_TheManagerTipsAfterTheTutorial ()
 	{
 		BeginDay ("Day2Scene");

@@ -116,6 +116,12 @@ public static class Host
 				text.Append (", cut-out at " + material.GetVector ("_CircleCentre") + " radius " + material.GetFloat ("_CircleRadius"));
 			}
 		}
+		if (transform.eulerAngles.z != 0f) {
+			text.Append (", turned " + transform.eulerAngles.z.ToString ("0.##"));
+		}
+		if (transform.localScale.x < 0f) {
+			text.Append (", facing left");
+		}
 		Animator animator = gameObject.GetComponent<Animator> ();
 		if (animator != null && animator.state != null) {
 			text.Append (", playing " + animator.state);
@@ -123,6 +129,14 @@ public static class Host
 		TextMesh textMesh = gameObject.GetComponent<TextMesh> ();
 		if (textMesh != null && textMesh.text != "") {
 			text.Append (", \"" + textMesh.text + "\"");
+		}
+		AudioSource audioSource = gameObject.GetComponent<AudioSource> ();
+		if (audioSource != null) {
+			text.Append (", music " + (audioSource.clip == null ? "" : audioSource.clip.name + " ") + "volume " + audioSource.volume.ToString ("0.##") + " pitch " + audioSource.pitch.ToString ("0.##"));
+		}
+		AudioLowPassFilter lowPassFilter = gameObject.GetComponent<AudioLowPassFilter> ();
+		if (lowPassFilter != null && lowPassFilter.enabled) {
+			text.Append (", muffled");
 		}
 		text.AppendLine ();
 		foreach (Transform child in transform) {

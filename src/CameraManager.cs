@@ -69,7 +69,7 @@ public class CameraManager : MonoBehaviour
 	public IEnumerator BackgroundView()
 	{
 		FocusBoy(false);
-		startCameraSize = 384f; endCameraSize = 2025f;
+		startCameraSize = cameraMain.orthographicSize; endCameraSize = 2025f;
 		startCameraPos = cameraMainTransform.position; endCameraPos = Config.CAMERA_BACKGROUND_POS;
 
 		float r = 0f;

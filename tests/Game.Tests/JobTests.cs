@@ -269,8 +269,16 @@ public class JobTests : PlayTest
 		Press (KeyCode.Space);
 		Wait (3f);
 		Assert.True (Heard ("Resistance: Hey you! Lobby boy!"));
-		Spaces (32);
-		Wait (8f);
+		Spaces (28);
+		Press (KeyCode.Space);
+
+		// The camera eases out from the basement, with no jump in size.
+		for (int frame = 0; frame < 150; frame++) {
+			float size = Camera.main.orthographicSize;
+			Wait (Time.STEP);
+			Assert.InRange (Camera.main.orthographicSize - size, 0f, 50f);
+		}
+		Wait (5f);
 		Assert.True (Heard ("Scene Day1Scene"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("ContinueDay"));
 	}

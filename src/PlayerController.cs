@@ -107,7 +107,7 @@ public class PlayerController : MonoBehaviour
 		// Look at the whole hotel until the action key.
 		SetState (PlayerState.Scope);
 		yield return StartCoroutine (CameraManager.singleton.ScopeView ());
-		while (!Input.GetKeyDown (Config.KEY_ACTION)) {
+		while (!Input.GetKeyDown (Config.KEY_ACTION) || Notebook.singleton.isNotebookOpen) {
 			yield return null;
 		}
 		yield return StartCoroutine (CameraManager.singleton.BoyView ());

@@ -44,7 +44,7 @@ public class SpeechManager : MonoBehaviour
 		// Show the text until the player presses the action key.
 		ShowSpeech (text);
 		yield return new WaitForSeconds (Config.SAY_WAIT_MIN);
-		while (!Input.GetKeyDown (Config.KEY_ACTION)) {
+		while (!Input.GetKeyDown (Config.KEY_ACTION) || Notebook.singleton.isNotebookOpen) {
 			yield return null;
 		}
 		MuteSpeech ();

@@ -144,6 +144,9 @@ public class JobTests : PlayTest
 		Press (KeyCode.Space);
 		Wait (1f);
 		Assert.Equal (Config.CAMERA_SCOPE_SIZE, Camera.main.orthographicSize);
+		Mark (0, 1);
+		Wait (1f);
+		Assert.Equal (Config.CAMERA_SCOPE_SIZE, Camera.main.orthographicSize);
 		Vector3 position = PlayerController.singleton.thisTransform.position;
 		Press (KeyCode.LeftArrow, 0.5f);
 		Assert.Equal (position, PlayerController.singleton.thisTransform.position);

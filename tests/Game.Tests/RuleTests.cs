@@ -92,6 +92,14 @@ public class RuleTests : PlayTest
 		BeginDay ("Day3Scene");
 		GameManager.singleton.StartCoroutine (GameManager.singleton.EndDay ());
 		Wait (3f);
+
+		// With the notebook open, Space leaves the Resistance's line alone.
+		int lines = Count ("Boy: !");
+		Press (KeyCode.Tab);
+		Press (KeyCode.Space);
+		Press (KeyCode.Tab);
+		Wait (1f);
+		Assert.Equal (lines, Count ("Boy: !"));
 		Spaces (8);
 		Wait (2f);
 		Press (KeyCode.LeftArrow);

@@ -146,6 +146,7 @@ public class AccusationManager : MonoBehaviour {
 
         //Fade in black foreground, send into Conclusion.
         yield return StartCoroutine(HotelManager.singleton.FadeInBlackForeground());
+        Time.timeScale = 1f;
         Application.LoadLevel("ConclusionScene");
     }
 

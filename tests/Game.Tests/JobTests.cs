@@ -330,8 +330,16 @@ public class JobTests : PlayTest
 		Wait (2f);
 		Assert.True (Heard ("Resistance: So it was Stephen?"));
 		Spaces (3);
+
+		// Tab as the black fades in fully: the conclusion still plays.
+		Renderer black = HotelManager.singleton.blackForeground;
+		while (black.material.color.a + Time.STEP / Config.SLOW_FADE_TIME < 1f) {
+			Wait (Time.STEP);
+		}
+		Press (KeyCode.Tab);
 		Wait (3f);
 		Assert.True (Heard ("Scene ConclusionScene"));
+		Assert.True (Heard ("Music ConclusionMusic"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("AccusedID"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("ContinueDay"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("TicksData"));

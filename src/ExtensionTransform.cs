@@ -33,9 +33,10 @@ public static class ExtensionTransform
 
 	public static IEnumerator DropOnFloor (this Transform transform, int floor)
 	{
-		// Fall straight down onto the floor's corridor.
+		// Fall straight down onto the floor's corridor, unless picked up on the way.
 		Vector3 landing = new Vector3 (transform.position.x, HotelManager.singleton.corridorY [floor], transform.position.z);
-		while (transform.position != landing) {
+		Transform parent = transform.parent;
+		while (transform.position != landing && transform.parent == parent) {
 			transform.position = Vector3.MoveTowards (transform.position, landing, Config.ITEM_DROP_SPEED * Time.deltaTime);
 			yield return null;
 		}

@@ -142,16 +142,17 @@ public class RuleTests : PlayTest
 	[Fact]
 	public void Item_CarriedToStaffGetsTheClueAndStaysCarried ()
 	{
-		// William drops the banknote in the lobby; the boy carries it to the clerk.
+		// William drops the banknote in the lobby; the boy catches it as it falls and carries it to the clerk.
 		BeginDay ("Day1Scene");
 		ClimbTo (1);
-		Wait (75f);
+		Wait (62f);
 		Press (KeyCode.RightArrow, 5.6f);
+		Wait (2.9f);
 		Press (KeyCode.Space);
 		Press (KeyCode.RightArrow, 1f);
 		Press (KeyCode.Space);
 		Assert.True (Heard ("Clerk: Mr. Stephen bought every box of chocolates"));
-		Assert.NotNull (Find ("CarryPoint").transform.Find ("Banknote(Clone)"));
+		Assert.Equal (Vector3.zero, Find ("CarryPoint").transform.Find ("Banknote(Clone)").localPosition);
 	}
 
 	[Fact]

@@ -23,7 +23,7 @@ public class ClockTime : MonoBehaviour
 	{
 		// Increment to simulate running time.
 		shortPointer.IncrementEulerAngleZ (-Time.deltaTime);
-		longPointer.IncrementEulerAngleZ (-Time.deltaTime * 60f);
+		longPointer.IncrementEulerAngleZ (-Time.deltaTime * 12f);
 	}
 	#endregion
 }

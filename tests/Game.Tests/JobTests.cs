@@ -374,7 +374,7 @@ public class JobTests : PlayTest
 		Assert.NotEqual (cloudY, Find ("Cloud0").transform.position.y);
 		Assert.NotEqual (0f, Find ("Pendulum").transform.eulerAngles.z);
 		Assert.InRange (Find ("ShortPointer").transform.eulerAngles.z, 158.9f, 159.1f);
-		Assert.InRange (Find ("LongPointer").transform.eulerAngles.z, -60.1f, -59.9f);
+		Assert.InRange (Find ("LongPointer").transform.eulerAngles.z, -12.1f, -11.9f);
 		Assert.Equal (1920f / 1080f, Camera.main.aspect);
 		Assert.False (Cursor.visible);
 		Assert.Equal (1, QualitySettings.vSyncCount);

@@ -14,7 +14,6 @@ public static class Host
 	#endregion
 
 	#region Variables (Private)
-	private static float clock;
 	private static Dictionary<SpeechManager, string> shownSpeech = new Dictionary<SpeechManager, string> ();
 	#endregion
 
@@ -33,7 +32,6 @@ public static class Host
 	{
 		Engine.Reset ();
 		log.Clear ();
-		clock = 0f;
 		Engine.LoadScene (sceneName);
 	}
 
@@ -41,7 +39,6 @@ public static class Host
 	{
 		for (int frame = 0; frame < Math.Round (seconds / Time.STEP) && !Engine.hasQuit; frame++) {
 			Engine.Frame ();
-			clock += Time.STEP;
 			Listen ();
 		}
 	}
@@ -86,7 +83,7 @@ public static class Host
 	#region Methods (Private)
 	private static void Log (string line)
 	{
-		line = string.Format ("[{0,7:0.00}] {1}", clock, line);
+		line = string.Format ("[{0,7:0.00}] {1}", Time.time, line);
 		log.Add (line);
 		onLog?.Invoke (line);
 	}

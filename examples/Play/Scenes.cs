@@ -31,6 +31,8 @@ public static class Scenes
 		case "ConclusionScene":
 			BuildConclusion ();
 			break;
+		default:
+			throw new System.ArgumentException ("no scene called " + sceneName);
 		}
 	}
 	#endregion

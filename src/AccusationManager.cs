@@ -45,11 +45,11 @@ public class AccusationManager : MonoBehaviour {
         yield return new WaitForSeconds(1.2f);
 
         //Accusation is about to begin, safe to initialize.
-        Transform tf = this.transform as Transform;
-        accLeft = tf.Find("AccLeft") as Transform;
-        accRight = tf.Find("AccRight") as Transform;
-        accLeftRend = accLeft.GetComponent<Renderer>() as Renderer;
-        accRightRend = accRight.GetComponent<Renderer>() as Renderer;
+        Transform tf = this.transform;
+        accLeft = tf.Find("AccLeft");
+        accRight = tf.Find("AccRight");
+        accLeftRend = accLeft.GetComponent<Renderer>();
+        accRightRend = accRight.GetComponent<Renderer>();
 
         //Put the accusation display at the player's guest point.
         tf.position = PlayerController.singleton.thisTransform.Find("GuestPoint").position;

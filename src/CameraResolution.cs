@@ -7,7 +7,7 @@ public class CameraResolution : MonoBehaviour
 	{
 		// Resize based on the user's resolution.
 		if (!Application.isEditor) {
-			Camera.main.aspect = (float)Screen.currentResolution.width / (float)Screen.currentResolution.height;
+			Camera.main.aspect = (float)Screen.currentResolution.width / Screen.currentResolution.height;
 		}
 
 		// Enable vsync and hide the cursor.

@@ -36,14 +36,14 @@ public class ConclusionManager : MonoBehaviour {
 	private void Awake() {
 
 		//Reference all raw GameObjects (not sprites).
-		Transform tf = transform as Transform;
+		Transform tf = transform;
 		Transform tfScreens = tf.Find ("Screens");
 		resistanceRenderer = tfScreens.Find ("Resistance").GetComponent<Renderer> ();
 
 		Transform tfSpotlight = tf.Find ("Spotlight");
 		spotlight = tfSpotlight.gameObject;
-		beamTF = tfSpotlight.Find ("Beam") as Transform;
-		circleTF = tfSpotlight.Find ("Circle") as Transform;
+		beamTF = tfSpotlight.Find ("Beam");
+		circleTF = tfSpotlight.Find ("Circle");
 
 		Transform tfAnimations = tf.Find ("Animations");
 		suitcaseRenderer = tfAnimations.Find ("Suitcase").GetComponent<Renderer>();
@@ -63,7 +63,7 @@ public class ConclusionManager : MonoBehaviour {
 			resultRenderer = tfScreens.Find ("Victory").GetComponent<Renderer> ();
 
 			//Enable the success banner.
-			(bannerTF.Find("Success").GetComponent<Renderer>() as Renderer).enabled = true;
+			bannerTF.Find("Success").GetComponent<Renderer>().enabled = true;
 		
 			//Also change the position of the boy and play the Statue animation.
 			boyAnim.transform.position = new Vector3 (8f, -268f, 0f);
@@ -73,7 +73,7 @@ public class ConclusionManager : MonoBehaviour {
 			resultRenderer = tfScreens.Find ("Defeat").GetComponent<Renderer> ();
 
 			//Enable the fail banner.
-			(bannerTF.Find ("Fail").GetComponent<Renderer> () as Renderer).enabled = true;
+			bannerTF.Find ("Fail").GetComponent<Renderer> ().enabled = true;
 
 			//The classic cry animation needs no change.
 			boyAnim.Play ("Cry");
@@ -197,7 +197,7 @@ public class ConclusionManager : MonoBehaviour {
 		spotlight.SetActive (true);
 
 		//Initialize renderers.
-		resultRenderer.material.color = (Config.TRANSPARENT_COLOR);
+		resultRenderer.material.color = Config.TRANSPARENT_COLOR;
 		resultRenderer.enabled = true;
 		boyRenderer.material.color = midColor;
 		boyRenderer.enabled = true;

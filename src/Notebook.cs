@@ -47,14 +47,14 @@ public class Notebook : MonoBehaviour {
 	private void Awake() {
 		singleton = this;
 		notebookTransform = GetComponent<Transform> ();
-		Transform spriteRendererTransform = notebookTransform.Find ("Pages") as Transform;
-		notebookRenderer = spriteRendererTransform.GetComponent<SpriteRenderer> () as SpriteRenderer;
-		page = notebookTransform.Find ("Pages").gameObject as GameObject;
+		Transform spriteRendererTransform = notebookTransform.Find ("Pages");
+		notebookRenderer = spriteRendererTransform.GetComponent<SpriteRenderer> ();
+		page = notebookTransform.Find ("Pages").gameObject;
 		page.SetActive (false);
 
 		isNotebookOpen = false;
 
-		gridTransform = spriteRendererTransform.Find ("Grid") as Transform;
+		gridTransform = spriteRendererTransform.Find ("Grid");
 
 		currentCoordX = 0;
 		currentCoordY = 0;
@@ -91,10 +91,10 @@ public class Notebook : MonoBehaviour {
 				check.parent = gridTransform;
 
 				//Get references to the checkbox renderers.
-				highlights [i, j] = check.Find ("Highlight").GetComponent<Renderer> () as Renderer;
-				questions [i, j] = check.Find ("Question").GetComponent<Renderer> () as Renderer;
-				ticks [i, j] = check.Find ("Tick").GetComponent<Renderer> () as Renderer;
-				crosses [i, j] = check.Find ("Cross").GetComponent<Renderer> () as Renderer;
+				highlights [i, j] = check.Find ("Highlight").GetComponent<Renderer> ();
+				questions [i, j] = check.Find ("Question").GetComponent<Renderer> ();
+				ticks [i, j] = check.Find ("Tick").GetComponent<Renderer> ();
+				crosses [i, j] = check.Find ("Cross").GetComponent<Renderer> ();
 
 			}
 		}
@@ -183,8 +183,8 @@ public class Notebook : MonoBehaviour {
 		for (int i = 0; i < 5; i++) {
 			for (int j = 0; j < 5; j++) {
 				
-				ticks [i, j].enabled = ((int)(dataTicks & (1 << (i + j*5))) != 0);
-				crosses [i, j].enabled = (int)(dataCrosses & (1 << (i + j*5))) != 0;
+				ticks [i, j].enabled = ((dataTicks & (1 << (i + j*5))) != 0);
+				crosses [i, j].enabled = (dataCrosses & (1 << (i + j*5))) != 0;
 			}
 		}
 	}
@@ -239,7 +239,7 @@ public class Notebook : MonoBehaviour {
             state = new State(NotebookClosed);
         } else {
             //Notebook mode is closed and we want to open it.
-            notebookTransform.position = (Vector3)CameraManager.singleton.GetCameraPosXY();
+            notebookTransform.position = CameraManager.singleton.GetCameraPosXY();
             float scale = CameraManager.singleton.GetCameraScale();
             notebookTransform.localScale = new Vector3(scale, scale, 1f);
             page.SetActive(true);

@@ -40,7 +40,7 @@ public class CameraManager : MonoBehaviour
 
 	private void FollowBoy()
 	{
-		easePosition = easePosition + 0.1f*(lobbyBoy.position - easePosition);
+		easePosition = easePosition + Config.CAMERA_FOLLOW_EASE*(lobbyBoy.position - easePosition);
 		cameraMainTransform.position = easePosition + Config.CAMERA_BOY_OFFSET;
 	}
 
@@ -63,13 +63,13 @@ public class CameraManager : MonoBehaviour
 
 	public float GetCameraScale()
 	{
-		return cameraMain.orthographicSize/384f;
+		return cameraMain.orthographicSize/Config.CAMERA_NORMAL_SIZE;
 	}
 
 	public IEnumerator BackgroundView()
 	{
 		FocusBoy(false);
-		startCameraSize = cameraMain.orthographicSize; endCameraSize = 2025f;
+		startCameraSize = cameraMain.orthographicSize; endCameraSize = Config.CAMERA_BACKGROUND_SIZE;
 		startCameraPos = cameraMainTransform.position; endCameraPos = Config.CAMERA_BACKGROUND_POS;
 
 		float r = 0f;
@@ -78,7 +78,7 @@ public class CameraManager : MonoBehaviour
 			cameraMain.orthographicSize = startCameraSize*(1f-r) + endCameraSize*r;
 			cameraMainTransform.position = startCameraPos*(1f-r) + endCameraPos*r;
 			yield return null;
-			r+=Time.deltaTime/0.8f;
+			r+=Time.deltaTime/Config.CAMERA_TRANSITION_DURATION;
 		}
 		cameraMain.orthographicSize = endCameraSize;
 		cameraMainTransform.position = endCameraPos;
@@ -87,7 +87,7 @@ public class CameraManager : MonoBehaviour
 	public IEnumerator ScopeView()
 	{
 		FocusBoy(false);
-		startCameraSize = 384f; endCameraSize = 1400f;
+		startCameraSize = Config.CAMERA_NORMAL_SIZE; endCameraSize = Config.CAMERA_SCOPE_SIZE;
 		startCameraPos = cameraMainTransform.position; endCameraPos = Config.CAMERA_SCOPE_POS;
 		
 		float r = 0f;
@@ -96,7 +96,7 @@ public class CameraManager : MonoBehaviour
 			cameraMain.orthographicSize = startCameraSize*(1f-r) + endCameraSize*r;
 			cameraMainTransform.position = startCameraPos*(1f-r) + endCameraPos*r;
 			yield return null;
-			r+=Time.deltaTime/0.8f;
+			r+=Time.deltaTime/Config.CAMERA_TRANSITION_DURATION;
 		}
 		cameraMain.orthographicSize = endCameraSize;
 		cameraMainTransform.position = endCameraPos;
@@ -104,7 +104,7 @@ public class CameraManager : MonoBehaviour
 
 	public IEnumerator BoyView()
 	{
-		startCameraSize = cameraMain.orthographicSize; endCameraSize = 384f;
+		startCameraSize = cameraMain.orthographicSize; endCameraSize = Config.CAMERA_NORMAL_SIZE;
 		startCameraPos = cameraMainTransform.position; endCameraPos = PlayerController.singleton.thisTransform.position + Config.CAMERA_BOY_OFFSET;
 		
 		float r = 0f;
@@ -113,7 +113,7 @@ public class CameraManager : MonoBehaviour
 			cameraMain.orthographicSize = startCameraSize*(1f-r) + endCameraSize*r;
 			cameraMainTransform.position = startCameraPos*(1f-r) + endCameraPos*r;
 			yield return null;
-			r+=Time.deltaTime/0.8f;
+			r+=Time.deltaTime/Config.CAMERA_TRANSITION_DURATION;
 		}
 		cameraMain.orthographicSize = endCameraSize;
 		cameraMainTransform.position = endCameraPos;
@@ -125,7 +125,7 @@ public class CameraManager : MonoBehaviour
 	{
 		FocusBoy(false);
 
-		startCameraSize = cameraMain.orthographicSize; endCameraSize = 170f;
+		startCameraSize = cameraMain.orthographicSize; endCameraSize = Config.CAMERA_BASEMENT_SIZE;
 		startCameraPos = cameraMainTransform.position; endCameraPos = Config.CAMERA_BASEMENT_POS;
 		
 		float r = 0f;
@@ -134,7 +134,7 @@ public class CameraManager : MonoBehaviour
 			cameraMain.orthographicSize = startCameraSize*(1f-r) + endCameraSize*r;
 			cameraMainTransform.position = startCameraPos*(1f-r) + endCameraPos*r;
 			yield return null;
-			r+=Time.deltaTime/0.8f;
+			r+=Time.deltaTime/Config.CAMERA_TRANSITION_DURATION;
 		}
 		cameraMain.orthographicSize = endCameraSize;
 		cameraMainTransform.position = endCameraPos;

@@ -56,7 +56,7 @@ public class ConclusionAudio : MonoBehaviour {
 		while (t < 1f) {
 			audioSource.volume = 1f - t;
 			yield return null;
-			t += Time.deltaTime / 2.4f;
+			t += Time.deltaTime / Config.SLOW_FADE_TIME;
 		}
 		audioSource.volume = 0f;
 	}

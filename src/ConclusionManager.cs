@@ -290,7 +290,7 @@ public class ConclusionManager : MonoBehaviour {
 		while (t < 1f) {
 			blackForeground.material.color = Color.Lerp (Config.TRANSPARENT_COLOR, Color.white, t);
 			yield return null;
-			t += Time.deltaTime / 2.4f;
+			t += Time.deltaTime / Config.SLOW_FADE_TIME;
 		}
 		blackForeground.material.color = Color.white;
 	}

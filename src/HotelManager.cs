@@ -102,7 +102,7 @@ public class HotelManager : MonoBehaviour
 			stairNightRenderers[0].material.color = Color.Lerp(Color.white, Config.TRANSPARENT_COLOR, r);
 			stairNightRenderers[1].material.color = Color.Lerp(Color.white, Config.TRANSPARENT_COLOR, r);
 			yield return null;
-			r+=Time.deltaTime/1.6f;
+			r+=Time.deltaTime/Config.FADE_TIME;
 		}
 		backgroundNightRenderer.material.color = Config.TRANSPARENT_COLOR;
 		hotelExteriorNightRenderer.material.color = Config.TRANSPARENT_COLOR;
@@ -123,7 +123,7 @@ public class HotelManager : MonoBehaviour
 		{
 			hotelExteriorRenderer.material.color = Color.Lerp(Color.white, Config.TRANSPARENT_COLOR, r);
 			yield return null;
-			r+=Time.deltaTime/1.6f;
+			r+=Time.deltaTime/Config.FADE_TIME;
 		}
 		hotelExteriorRenderer.material.color = Config.TRANSPARENT_COLOR;
 	}
@@ -139,7 +139,7 @@ public class HotelManager : MonoBehaviour
 			stairNightRenderers[0].material.color = Color.Lerp(Config.TRANSPARENT_COLOR, Color.white, r);
 			stairNightRenderers[1].material.color = Color.Lerp(Config.TRANSPARENT_COLOR, Color.white, r);
 			yield return null;
-			r+=Time.deltaTime/1.6f;
+			r+=Time.deltaTime/Config.FADE_TIME;
 		}
 		backgroundNightRenderer.material.color = Color.white;
 		frameNightRenderer.material.color = Color.white;
@@ -157,7 +157,7 @@ public class HotelManager : MonoBehaviour
 		{
 			hotelExteriorNightRenderer.material.color = Color.Lerp(Config.TRANSPARENT_COLOR, Color.white, r);
 			yield return null;
-			r+=Time.deltaTime/1.6f;
+			r+=Time.deltaTime/Config.FADE_TIME;
 		}
 		hotelExteriorNightRenderer.material.color = Color.white;
 	}
@@ -172,7 +172,7 @@ public class HotelManager : MonoBehaviour
 		{
 			blackForeground.material.color = Color.Lerp(Config.TRANSPARENT_COLOR, Color.white, r);
 			yield return null;
-			r+=Time.deltaTime/2.4f;
+			r+=Time.deltaTime/Config.SLOW_FADE_TIME;
 		}
 		blackForeground.material.color = Color.white;
 	}

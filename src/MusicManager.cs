@@ -34,7 +34,7 @@ public class MusicManager : MonoBehaviour
 		{
 			audioSource.volume = 1f-r;
 			yield return null;
-			r+=Time.deltaTime/1.6f;
+			r+=Time.deltaTime/Config.FADE_TIME;
 		}
 		audioSource.clip = nightMusic;
 		audioSource.Play();
@@ -48,7 +48,7 @@ public class MusicManager : MonoBehaviour
 		{
 			audioSource.volume = 1f-r;
 			yield return null;
-			r+=Time.deltaTime/1.6f;
+			r+=Time.deltaTime/Config.FADE_TIME;
 		}
 		audioSource.clip = resistanceMusic;
 		audioSource.Play();
@@ -62,7 +62,7 @@ public class MusicManager : MonoBehaviour
 		{
 			audioSource.volume = 1f-r;
 			yield return null;
-			r+=Time.deltaTime/1.6f;
+			r+=Time.deltaTime/Config.FADE_TIME;
 		}
 		audioSource.clip = accusationMusic;
 		audioSource.Play();
@@ -76,7 +76,7 @@ public class MusicManager : MonoBehaviour
 		{
 			audioSource.volume = 1f-r;
 			yield return null;
-			r+=Time.deltaTime/2.4f;
+			r+=Time.deltaTime/Config.SLOW_FADE_TIME;
 		}
 	
 		audioSource.volume = 0f;

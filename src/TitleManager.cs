@@ -85,7 +85,7 @@ public class TitleManager : MonoBehaviour
 
 
 
-		for(float u = 0f; u < 1f; u += Time.deltaTime/1.6f)
+		for(float u = 0f; u < 1f; u += Time.deltaTime/Config.FADE_TIME)
 		{
 			title.material.color = Color.Lerp(Config.TRANSPARENT_COLOR, Color.white, u);
 			yield return null;
@@ -94,7 +94,7 @@ public class TitleManager : MonoBehaviour
 		title.material.color = Color.white;
 		yield return new WaitForSeconds(0.5f);
 
-		for(float u = 0f; u < 1f; u += Time.deltaTime/1.6f)
+		for(float u = 0f; u < 1f; u += Time.deltaTime/Config.FADE_TIME)
 		{
 			startWhiteRenderer.material.color = Color.Lerp(Config.TRANSPARENT_COLOR, Color.white, u);
 			startBlackRenderer.material.color = Color.Lerp(Config.TRANSPARENT_COLOR, Color.white, u);
@@ -126,7 +126,7 @@ public class TitleManager : MonoBehaviour
 
         StartCoroutine(FadeOutMusic());
 
-        for (float u = 0f; u < 1f; u += Time.deltaTime / 1.6f)
+        for (float u = 0f; u < 1f; u += Time.deltaTime / Config.FADE_TIME)
         {
             titleScreen.material.color = Color.Lerp(Color.white, Config.TRANSPARENT_COLOR, u);
             title.material.color = Color.Lerp(Color.white, Config.TRANSPARENT_COLOR, u);
@@ -156,7 +156,7 @@ public class TitleManager : MonoBehaviour
 		
 		StartCoroutine(FadeOutMusic());
 		
-		for(float u = 0f; u < 1f; u += Time.deltaTime/1.6f)
+		for(float u = 0f; u < 1f; u += Time.deltaTime/Config.FADE_TIME)
 		{
 			titleScreen.material.color = Color.Lerp(Color.white, Config.TRANSPARENT_COLOR, u);
 			title.material.color = Color.Lerp(Color.white, Config.TRANSPARENT_COLOR, u);
@@ -197,7 +197,7 @@ public class TitleManager : MonoBehaviour
 
 	public IEnumerator FadeOutMusic()
 	{
-		for(float u = 0f; u < 1; u += Time.deltaTime/1.6f)
+		for(float u = 0f; u < 1; u += Time.deltaTime/Config.FADE_TIME)
 		{
 			audioSource.volume = 1f - u;
 			yield return null;

@@ -14,7 +14,7 @@ public class AccusationManager : MonoBehaviour {
 
     private int selectedAccusation;
 
-    public Renderer[] guests = new Renderer[5];
+    public Renderer[] guests = new Renderer[Config.GUEST_NUMBER];
 
 	private void Awake() {
 		singleton = this;

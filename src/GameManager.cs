@@ -10,7 +10,7 @@ public class GameManager : MonoBehaviour
 	public int dayID;
 	private bool isNight;
 	public GameObject scaryMask;
-	private bool[] isGuestDone = new bool[5];
+	private bool[] isGuestDone = new bool[Config.GUEST_NUMBER];
 
 	void Awake()
 	{
@@ -76,7 +76,7 @@ public class GameManager : MonoBehaviour
 			}
 		}
 
-		PlayerController.singleton.speechManager.Say("zzz");
+		PlayerController.singleton.speechManager.Say(Config.NIGHT_TEXT);
 		Bed.singleton.AllowBed();
 	}
 

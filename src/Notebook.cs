@@ -8,17 +8,17 @@ public class Notebook : MonoBehaviour {
 	private const float FIRST_POS_Y = 107f;
 	private const float CHECKBOX_DISTANCE = 50f;
 
-	private GameObject[,] checkboxes = new GameObject[5,5];
+	private GameObject[,] checkboxes = new GameObject[Config.GUEST_NUMBER, Config.TRAIT_NUMBER];
 
-	private Renderer[,] highlights = new Renderer[5,5];
+	private Renderer[,] highlights = new Renderer[Config.GUEST_NUMBER, Config.TRAIT_NUMBER];
 
-	private Renderer[,] questions = new Renderer[5,5];
-
-	[HideInInspector]
-	public Renderer[,] ticks = new Renderer[5,5];
+	private Renderer[,] questions = new Renderer[Config.GUEST_NUMBER, Config.TRAIT_NUMBER];
 
 	[HideInInspector]
-	public Renderer[,] crosses = new Renderer[5,5];
+	public Renderer[,] ticks = new Renderer[Config.GUEST_NUMBER, Config.TRAIT_NUMBER];
+
+	[HideInInspector]
+	public Renderer[,] crosses = new Renderer[Config.GUEST_NUMBER, Config.TRAIT_NUMBER];
 
 	private Transform notebookTransform;
 
@@ -75,8 +75,8 @@ public class Notebook : MonoBehaviour {
 	private void GenerateGrid() {
 
 		//Double loop to instantiate checkboxes and get references to all of them.
-		for (int i = 0; i < 5; i++) {
-			for (int j = 0; j < 5; j++) {
+		for (int i = 0; i < Config.GUEST_NUMBER; i++) {
+			for (int j = 0; j < Config.TRAIT_NUMBER; j++) {
 
 				//Instantiate the checkbox.
 				checkboxes [i, j] = Instantiate (checkBoxPrefab, 
@@ -105,8 +105,8 @@ public class Notebook : MonoBehaviour {
 		}
 
 		//Disables the question marks that have been checked off.
-		for (int i = 0; i < 5; i++) {
-			for (int j = 0; j < 5; j++) {
+		for (int i = 0; i < Config.GUEST_NUMBER; i++) {
+			for (int j = 0; j < Config.TRAIT_NUMBER; j++) {
 
 				if (!ticks [i, j].enabled && !crosses [i, j].enabled) {
 
@@ -152,8 +152,8 @@ public class Notebook : MonoBehaviour {
 		currentCoordY = 0;
 
 		//Enable and disable the appropriate checkboxes.
-		for (int i = 0; i < 5; i++) {
-			for (int j = 0; j < 5; j++) {
+		for (int i = 0; i < Config.GUEST_NUMBER; i++) {
+			for (int j = 0; j < Config.TRAIT_NUMBER; j++) {
 
 				//The checkboxes on rows not needed must be disabled. 
 				if (j < tutorialRows) {
@@ -180,8 +180,8 @@ public class Notebook : MonoBehaviour {
 		int dataTicks = PlayerPrefs.GetInt("TicksData");
 		int dataCrosses = PlayerPrefs.GetInt("CrossesData");
 
-		for (int i = 0; i < 5; i++) {
-			for (int j = 0; j < 5; j++) {
+		for (int i = 0; i < Config.GUEST_NUMBER; i++) {
+			for (int j = 0; j < Config.TRAIT_NUMBER; j++) {
 				
 				ticks [i, j].enabled = ((dataTicks & (1 << (i + j*5))) != 0);
 				crosses [i, j].enabled = (dataCrosses & (1 << (i + j*5))) != 0;
@@ -352,8 +352,8 @@ public class Notebook : MonoBehaviour {
 		int dataTicks = 0;
 		int dataCrosses = 0;
 
-		for (int i = 0; i < 5; i++) {
-			for (int j = 0; j < 5; j++) {
+		for (int i = 0; i < Config.GUEST_NUMBER; i++) {
+			for (int j = 0; j < Config.TRAIT_NUMBER; j++) {
 
 				if (ticks[i,j].enabled) {
 

@@ -81,7 +81,7 @@ public class Resistance : MonoBehaviour
 		} else {
 			yield return StartCoroutine (speechManager.SayWait ("Tomorrow's your last chance. Don't let us down!"));
 		}
-		yield return StartCoroutine (PlayerController.singleton.speechManager.SayWait ("zzz"));
+		yield return StartCoroutine (PlayerController.singleton.speechManager.SayWait (Config.NIGHT_TEXT));
 		yield return StartCoroutine (PopDown ());
 	}
 	#endregion

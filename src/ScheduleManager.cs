@@ -17,7 +17,7 @@ public class ScheduleManager : MonoBehaviour {
 		singleton = this;
 
 		//Initialize each guest's schedule list.
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < Config.GUEST_NUMBER; i++) {
 			guestSchedules.Add(new GuestSchedule(i));
 		}
 	}
@@ -30,7 +30,7 @@ public class ScheduleManager : MonoBehaviour {
 		JSONNode json = JSON.Parse(textAsset.text);
 
 		//First level: iterate through all the guests' schedules.
-		for (int guestID = 0; guestID < 5; guestID++) {
+		for (int guestID = 0; guestID < Config.GUEST_NUMBER; guestID++) {
 
 			//Guest level: get the day node in the JSON.
 			JSONNode guestNode = json["Day" + GameManager.singleton.dayID]["Guest" + guestID];

@@ -35,7 +35,7 @@ public class TutorialManager : MonoBehaviour
 		
 		while(!hasReached)
 		{
-			PlayerController.singleton.thisTransform.position = Vector2.MoveTowards(PlayerController.singleton.thisTransform.position, Config.TUTORIAL_POSITION, 480 * Time.fixedDeltaTime);
+			PlayerController.singleton.thisTransform.position = Vector2.MoveTowards(PlayerController.singleton.thisTransform.position, Config.TUTORIAL_POSITION, Config.PLAYER_MOVE_SPEED * Time.fixedDeltaTime);
 			if(PlayerController.singleton.thisTransform.position == Config.TUTORIAL_POSITION) hasReached = true;
 			yield return new WaitForFixedUpdate();
 		}
@@ -54,7 +54,7 @@ public class TutorialManager : MonoBehaviour
 		tutorialID = 0;
 		Notebook.singleton.TutorialSetup(0);
 		
-		PlayerController.singleton.thisTransform.position = new Vector3(-1260f, 738f, 0);
+		PlayerController.singleton.thisTransform.position = Config.TUTORIAL_POSITION;
 		PlayerController.singleton.currentFloor = 1;
 		PlayerController.singleton.flipTransform.Flip(true);
 
@@ -208,7 +208,7 @@ public class TutorialManager : MonoBehaviour
 		yield return StartCoroutine(speechManager.SayWait("You did good work today, kid. All the guests are going to sleep now, you should do the same."));
 		anim.Play("Talk");
 		yield return StartCoroutine(speechManager.SayWait("If you ever need any help, just come talk to me."));
-		yield return StartCoroutine(PlayerController.singleton.speechManager.SayWait("zzz"));
+		yield return StartCoroutine(PlayerController.singleton.speechManager.SayWait(Config.NIGHT_TEXT));
 		
 		Bed.singleton.AllowBed();
 		

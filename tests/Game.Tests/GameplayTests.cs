@@ -1,9 +1,9 @@
-// One test a job of the game, each played from its scene with keys.
+// One test for each part of the game, each played from its scene with keys.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobTests : PlayTest
+public class GameplayTests : PlayTest
 {
 	[Fact]
 	public void Title_FadesInThenStartClearsTheSaveAndLoadsTheTutorial ()

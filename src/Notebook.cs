@@ -220,7 +220,7 @@ public class Notebook : MonoBehaviour {
 			//Allow opening of notepad only during certain game states.
 			if (GameManager.singleton.gameState == GameState.Play || GameManager.singleton.gameState == GameState.Accusation) {
 
-				//Call ToggleNotepad.
+				//Call ToggleNotebook.
 				ToggleNotebook();
 			}
 		}

@@ -122,7 +122,7 @@ public class ScheduleManager : MonoBehaviour {
 		}
 	}
 
-	//Can be called by GuestController when a schedule has ended. 
+	//Can be called by Guest when a schedule has ended. 
 	public void GetNextSchedule(int guestID) {
 		//The guest with guestID wants to know its next schedule.
 		guestSchedules[guestID].DeliverNextSchedule();

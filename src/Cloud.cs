@@ -5,7 +5,7 @@ public class Cloud : MonoBehaviour
 {
 	private Transform tf;
 	private float r;
-	private float duration;
+	private float rate;
 	private float speed;
 	
 	void Awake()
@@ -22,20 +22,20 @@ public class Cloud : MonoBehaviour
 		}
 		else
 		{
-			duration = Random.Range (0.5f, 0.6f);
+			rate = Random.Range (0.5f, 0.6f);
 			StartCoroutine(Sink ());
 		}
 	}
 
 	IEnumerator Float ()
 	{
-		duration = Random.Range (0.5f, 0.6f);
+		rate = Random.Range (0.5f, 0.6f);
 		r = 0f;
 		while(r < 1f)
 		{
 			tf.position += Vector3.up * speed * Time.deltaTime;
 			yield return null;
-			r += Time.deltaTime * duration;
+			r += Time.deltaTime * rate;
 		}
 		StartCoroutine(Sink ());
 	}
@@ -47,7 +47,7 @@ public class Cloud : MonoBehaviour
 		{
 			tf.position += Vector3.down * speed * Time.deltaTime;
 			yield return null;
-			r += Time.deltaTime * duration;
+			r += Time.deltaTime * rate;
 		}
 		StartCoroutine (Float ());
 	}
